@@ -36,6 +36,13 @@ namespace AspNet40
                 File.Delete(global.WebPath + "bin\\AspNet40.ini");
             if (!String.IsNullOrEmpty(this.tB_Prot.Text))
             {
+                // A port that tB_Prot_Leave warns of is not saved: the box takes the focus back to be fixed.
+                Int32 p;
+                if (!Int32.TryParse(this.tB_Prot.Text, out p) || p < 1 || p > 65535)
+                {
+                    this.tB_Prot.Focus();
+                    return;
+                }
                 StreamWriter sw = new StreamWriter(global.WebPath + "bin\\AspNet40.ini", false, Encoding.UTF8);
                 sw.Write(this.tB_Prot.Text);
                 sw.Close();
@@ -46,20 +53,28 @@ namespace AspNet40
             {
                 if (mxCB_Reg.Checked)
                 {
-                    RegistryKey a = Registry.ClassesRoot.OpenSubKey("Directory\\shell\\", true).CreateSubKey("AspNet40");
+                    RegistryKey shell = Registry.ClassesRoot.OpenSubKey("Directory\\shell\\", true);
+                    RegistryKey a = shell.CreateSubKey("AspNet40");
                     a.SetValue("", "在此启动 AspNet4.0 服务器");
                     // The menu command passes the clicked folder as %1, quoted so that paths with
                     // spaces stay one argument.
-                    a.CreateSubKey("command").SetValue("", "\"C:\\WINDOWS\\system32\\AspNet40.EXE\" \"%1\"");
+                    RegistryKey command = a.CreateSubKey("command");
+                    command.SetValue("", "\"C:\\WINDOWS\\system32\\AspNet40.EXE\" \"%1\"");
+                    command.Close();
                     a.Close();
+                    shell.Close();
                 }
                 else
                 {
                     // Delete command first, because DeleteSubKey throws on a key that still has
                     // subkeys. If the entry is missing, OpenSubKey returns null and the catch
                     // below absorbs it.
-                    Registry.ClassesRoot.OpenSubKey("Directory\\shell\\AspNet40", true).DeleteSubKey("command");
-                    Registry.ClassesRoot.OpenSubKey("Directory\\shell", true).DeleteSubKey("AspNet40");
+                    RegistryKey a = Registry.ClassesRoot.OpenSubKey("Directory\\shell\\AspNet40", true);
+                    a.DeleteSubKey("command");
+                    a.Close();
+                    RegistryKey shell = Registry.ClassesRoot.OpenSubKey("Directory\\shell", true);
+                    shell.DeleteSubKey("AspNet40");
+                    shell.Close();
                 }
             }
             catch { ;}

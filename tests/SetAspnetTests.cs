@@ -52,9 +52,12 @@ namespace AspNet40.Tests
             using (SetAspnet dialog = new SetAspnet())
             {
                 dialog.Show();
-                Field<TextBox>(dialog, "tB_Prot").Text = "9090";
                 try
                 {
+                    // A port out of range is not saved; the dialog stays for the next one.
+                    Field<TextBox>(dialog, "tB_Prot").Text = "65536";
+                    Field<Button>(dialog, "btn_OK").PerformClick();
+                    Field<TextBox>(dialog, "tB_Prot").Text = "9090";
                     Field<Button>(dialog, "btn_OK").PerformClick();
                 }
                 catch (Exception ex)
