@@ -101,7 +101,6 @@ namespace AspNet40
             try
             {
                 RegistryKey tmpReg = Registry.ClassesRoot.OpenSubKey("Directory\\shell\\AspNet40");
-                tmpReg.GetValue(null).ToString();
                 // The box is ticked only when the default value matches the caption written in
                 // btn_OK_Click. A missing key throws and leaves it unticked.
                 if (tmpReg.GetValue(null).ToString().Trim() == "在此启动 AspNet4.0 服务器")
