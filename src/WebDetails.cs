@@ -164,8 +164,7 @@ namespace AspNet40
 
             try
             {
-                Type tp = typeof(System.Web.UI.Page);
-                System.Reflection.Assembly asy = System.Reflection.Assembly.GetAssembly(tp);
+                System.Reflection.Assembly asy = System.Reflection.Assembly.GetAssembly(typeof(System.Web.UI.Page));
                 object[] attributes = asy.GetCustomAttributes(typeof(System.Reflection.AssemblyFileVersionAttribute), true);
                 if (attributes != null && attributes.GetLength(0) > 0)
                     this.mxTB_Ver.Text = ((System.Reflection.AssemblyFileVersionAttribute)attributes[0]).Version;
