@@ -54,14 +54,14 @@ namespace AspNet40
                 if (mxCB_Reg.Checked)
                 {
                     RegistryKey shell = Registry.ClassesRoot.OpenSubKey("Directory\\shell\\", true);
-                    RegistryKey a = shell.CreateSubKey("AspNet40");
-                    a.SetValue("", "在此启动 AspNet4.0 服务器");
+                    RegistryKey entry = shell.CreateSubKey("AspNet40");
+                    entry.SetValue("", "在此启动 AspNet4.0 服务器");
                     // The menu command passes the clicked folder as %1, quoted so that paths with
                     // spaces stay one argument.
-                    RegistryKey command = a.CreateSubKey("command");
+                    RegistryKey command = entry.CreateSubKey("command");
                     command.SetValue("", "\"C:\\WINDOWS\\system32\\AspNet40.EXE\" \"%1\"");
                     command.Close();
-                    a.Close();
+                    entry.Close();
                     shell.Close();
                 }
                 else
@@ -69,9 +69,9 @@ namespace AspNet40
                     // Delete command first, because DeleteSubKey throws on a key that still has
                     // subkeys. If the entry is missing, OpenSubKey returns null and the catch
                     // below absorbs it.
-                    RegistryKey a = Registry.ClassesRoot.OpenSubKey("Directory\\shell\\AspNet40", true);
-                    a.DeleteSubKey("command");
-                    a.Close();
+                    RegistryKey entry = Registry.ClassesRoot.OpenSubKey("Directory\\shell\\AspNet40", true);
+                    entry.DeleteSubKey("command");
+                    entry.Close();
                     RegistryKey shell = Registry.ClassesRoot.OpenSubKey("Directory\\shell", true);
                     shell.DeleteSubKey("AspNet40");
                     shell.Close();
