@@ -92,9 +92,9 @@ namespace AspNet40
             {
                 try
                 {
-                    StreamReader strId = new StreamReader(global.WebPath + "bin\\AspNet40.ini", Encoding.UTF8);
-                    this.tB_Prot.Text = strId.ReadToEnd();
-                    strId.Close();
+                    StreamReader sr = new StreamReader(global.WebPath + "bin\\AspNet40.ini", Encoding.UTF8);
+                    this.tB_Prot.Text = sr.ReadToEnd();
+                    sr.Close();
                 }
                 catch { ;}
             }
